@@ -40,10 +40,12 @@ namespace ConsoleApplication2
             Console.WriteLine("\nProcess started...");
 
             Process = Process.Start(ProcessInfo);
-            Process.WaitForExit();
 
+            // Both pipes are drained before WaitForExit, so a long output can't block the child.
+            var errorRead = Process.StandardError.ReadToEndAsync();
             string output = Process.StandardOutput.ReadToEnd();
-            string error = Process.StandardError.ReadToEnd();
+            string error = errorRead.Result;
+            Process.WaitForExit();
 
             ExitCode = Process.ExitCode;
 
