@@ -61,7 +61,7 @@ namespace ConsoleApplication2
                 Console.WriteLine(output);
             }
 
-            Console.WriteLine("ExitCode: " + ExitCode, "ExecuteCommand");
+            Console.WriteLine("ExitCode: " + ExitCode);
             Process.Close();
         }
 
